@@ -43,7 +43,7 @@ public class Host
     public void Step()
     {
         Call("FixedUpdate");
-        character.transform.position = character.transform.position + script.rigidbody.velocity * 0.02f;
+        character.transform.position += script.rigidbody.velocity * 0.02f;
     }
 
     void Call(string method)
