@@ -54,7 +54,8 @@ namespace UnityEngine
         // Turns forward toward the target; keeps it when the target stands here.
         public void LookAt(Vector3 target)
         {
-            if ((target - position).magnitude > 0) forward = (target - position).normalized;
+            Vector3 to = target - position;
+            if (to.magnitude > 0) forward = to.normalized;
         }
         public void LookAt(Transform target) { LookAt(target.position); }
     }
