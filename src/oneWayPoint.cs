@@ -28,7 +28,7 @@ public class oneWayPoint : MonoBehaviour
         // Truncated to whole units: 5.9 becomes 5, so with distance 5 the character stops from
         // under 6 units away.
         int dist = (int)Vector3.Distance(other.position, this.transform.position);
-        Vector3 target = new Vector3(0, 0, 0);
+        Vector3 target = transform.position;  // keeps the facing when no waypoint is ahead
         Vector3 velocity = new Vector3(0, 0, 0);
         //First we need to check if our current waypoint position is less than the number of available waypoints
         if (currentWaypoint < Waypoint.Length)
@@ -66,7 +66,8 @@ public class oneWayPoint : MonoBehaviour
         {
             rigidbody.velocity = velocity;
             transform.LookAt(target);
-            animation.CrossFade("WalkForward_OnFire");
+            // Idle once the route has ended without a loop
+            animation.CrossFade(currentWaypoint < Waypoint.Length || loop ? "WalkForward_OnFire" : "Idle");
         }
         // Runs after the route step, so it overrides that velocity and halts the character near
         // the player.

@@ -28,7 +28,7 @@ public class oneWayPoint1 : MonoBehaviour
         // Truncated to whole units: 5.9 becomes 5, so with distance 5 the character stops from
         // under 6 units away.
         int dist = (int)Vector3.Distance(other.position, this.transform.position);
-        Vector3 target = new Vector3(0, 0, 0);
+        Vector3 target = transform.position;  // keeps the facing when no waypoint is ahead
         Vector3 velocity = new Vector3(0, 0, 0);
         //First we need to check if our current waypoint position is less than the number of available waypoints
         if (currentWaypoint < Waypoint.Length)
@@ -65,7 +65,8 @@ public class oneWayPoint1 : MonoBehaviour
         {
             rigidbody.velocity = velocity;
             transform.LookAt(target);
-            animation.CrossFade("Fly");
+            // Idle once the route has ended without a loop
+            animation.CrossFade(currentWaypoint < Waypoint.Length || loop ? "Fly" : "Idle1");
         }
         // This variant does not turn toward the player and keeps its last facing while idle.
         if (dist <= distance)

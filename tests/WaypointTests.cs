@@ -60,14 +60,18 @@ public class WaypointTests
         Assert.Equal("Idle1", host.script.animation.playing);
     }
 
-    [Fact]
-    public void StopsAfterTheLastWaypointWithoutLoop()
+    [Theory]
+    [InlineData("oneWayPoint", "Idle")]
+    [InlineData("oneWayPoint1", "Idle1")]
+    public void StopsAfterTheLastWaypointWithoutLoop(string script, string clip)
     {
-        Host host = Run(300, "oneWayPoint", "50,0,50", "loop=false", "0,0,10", "10,0,10");
+        Host host = Run(300, script, "50,0,50", "loop=false", "0,0,10", "10,0,10");
         Vector3 at = host.character.transform.position;
         Assert.True(Vector3.Distance(new Vector3(10, 0, 10), at) < 1);
         Near(Vector3.zero, host.script.rigidbody.velocity, 0.001f);
         host.Step();
         Near(at, host.character.transform.position, 0.001f);
+        Near(new Vector3(1, 0, 0), host.character.transform.forward, 0.1f);  // still the way it went
+        Assert.Equal(clip, host.script.animation.playing);
     }
 }
