@@ -29,7 +29,7 @@ public class oneWayPoint1 : MonoBehaviour
         // under 6 units away.
         int dist = (int)Vector3.Distance(other.position, this.transform.position);
         Vector3 target = transform.position;  // keeps the facing when no waypoint is ahead
-        Vector3 velocity = new Vector3(0, 0, 0);
+        Vector3 velocity = Vector3.zero;
         //First we need to check if our current waypoint position is less than the number of available waypoints
         if (currentWaypoint < Waypoint.Length)
         {
@@ -71,7 +71,7 @@ public class oneWayPoint1 : MonoBehaviour
         // This variant does not turn toward the player and keeps its last facing while idle.
         if (dist <= distance)
         {
-            rigidbody.velocity = new Vector3(0, 0, 0);
+            rigidbody.velocity = Vector3.zero;
             animation.CrossFade("Idle1");
         }
     }
